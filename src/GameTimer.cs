@@ -1,0 +1,53 @@
+using System.Timers;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameTimer : MonoBehaviour
+{
+    //Track Time
+    float time = 180.0f;
+    public Text timerText;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        StartCoundownTimer();
+    }
+
+    //Count down timer
+    private void StartCoundownTimer()
+    {
+        // The countdown only starts when timerText is assigned.
+        if (timerText != null)
+        {
+            time = 180.0f;
+            timerText.text = "5:00:000";
+
+            //Keep running timer
+            InvokeRepeating("UpdateTimer", 0, 0.01667f);
+        }
+    }
+
+    /// <summary>
+    /// The third field shows hundredths: time 125.25 is shown as "02:05:025".
+    /// </summary>
+    private void UpdateTimer()
+    {
+        if (timerText != null)
+        {
+            //Count Down
+            time -= (Time.deltaTime);
+
+            //Minutes
+            string minutes = Mathf.Floor((time / 60)).ToString("00");
+
+            //Seconds
+            string seconds = (time % 60).ToString("00");
+
+            //Milliseconds
+            string milliSeconds = ((time * 100) % 100).ToString("000");
+            //Set text
+            timerText.text = minutes + ":" + seconds + ":" + milliSeconds;
+        }
+    }
+}
