@@ -115,7 +115,12 @@ public class PlayerModel : MonoBehaviour
         }
         RaycastHit forwrd;
         // The ray starts 0.5 above the pivot and reaches 2 units along the player's facing.
-        if (Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed && Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), transform.TransformDirection(Vector3.forward), out forwrd, 2))
+        // At the truck, X and Y buy the "Speed" and "Jump" items in place of the shove and the throw.
+        if (byStore && Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed)
+        {
+            Singleton<EventManager>.Instance.onPlayerBuyItemPress?.Invoke("Speed");
+        }
+        else if (Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed && Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), transform.TransformDirection(Vector3.forward), out forwrd, 2))
         {
             if (forwrd.collider.gameObject.GetComponent<Rigidbody>() != null && forwrd.rigidbody && forwrd.transform.gameObject.tag.Equals("Player"))
             {
@@ -135,7 +140,14 @@ public class PlayerModel : MonoBehaviour
 
         if(Singleton<InputHandler>.Instance.getPlayerInput(playerID).yPressed)
         {
-            RangedAttack();
+            if (byStore)
+            {
+                Singleton<EventManager>.Instance.onPlayerBuyItemPress?.Invoke("Jump");
+            }
+            else
+            {
+                RangedAttack();
+            }
         }
 
         if (Singleton<InputHandler>.Instance.getPlayerInput(playerID).bPressed)
@@ -193,6 +205,12 @@ public class PlayerModel : MonoBehaviour
         {
             isGrounded = true;
         }
+
+        if (other.gameObject.CompareTag("Van"))
+        {
+            byStore = true;
+            Singleton<EventManager>.Instance.onPlayerTruckInteract?.Invoke(playerID.ToString());
+        }
     }
 
     void OnTriggerExit(Collider other)
@@ -213,6 +231,7 @@ public class PlayerModel : MonoBehaviour
         if (other.gameObject.CompareTag("Van"))
         {
             byStore = false;
+            Singleton<EventManager>.Instance.onTruckStoreClose?.Invoke();
         }
     }
 

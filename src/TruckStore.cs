@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// An item is found by matching its name against the name sent with onPlayerBuyItemPress.
 /// </summary>
+[System.Serializable]
 public class TruckItem
 {
     public string name;
@@ -25,14 +26,14 @@ public class TruckStore : MonoBehaviour
 
     }
 
-    void onEnable()
+    void OnEnable()
     {
         Singleton<EventManager>.Instance.onPlayerTruckInteract += onPlayerTruckInteractHandler;
         Singleton<EventManager>.Instance.onTruckStoreClose += onTruckStoreCloseHandler;
         Singleton<EventManager>.Instance.onPlayerBuyItemPress += onPlayerBuyItemPressHandler;
     }
 
-    void onDisable()
+    void OnDisable()
     {
         Singleton<EventManager>.Instance.onPlayerTruckInteract -= onPlayerTruckInteractHandler;
         Singleton<EventManager>.Instance.onTruckStoreClose -= onTruckStoreCloseHandler;
