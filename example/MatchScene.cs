@@ -101,8 +101,7 @@ public static class MatchScene
         Add<DestroyableUI>(Make("IntroPanel", Vector3.zero), ("GameUI", gameUI));
         GameObject image = Make("SpriteImage", Vector3.zero);
         Add<SpriteAnimator>(image, ("animateImageObj", image.AddComponent<Image>()));
-        Make("Sphere1", new Vector3(0, 0, 12));
-        Make("TweenTest", Vector3.zero).AddComponent<TestingRigidbodyCS>();
+        Make("Sphere1", new Vector3(0, 0, 12)).AddComponent<TestingRigidbodyCS>();
 
         foreach (GameObject root in roots) root.SetActive(true);
     }

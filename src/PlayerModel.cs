@@ -114,12 +114,12 @@ public class PlayerModel : MonoBehaviour
             ApplyForce(rb, 20, 65);
         }
         RaycastHit forwrd;
-        // The ray starts 0.5 above the pivot and reaches 2 units along the player's facing.
         // At the truck, X and Y buy the "Speed" and "Jump" items in place of the shove and the throw.
         if (byStore && Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed)
         {
             Singleton<EventManager>.Instance.onPlayerBuyItemPress?.Invoke("Speed");
         }
+        // The ray starts 0.5 above the pivot and reaches 2 units along the player's facing.
         else if (Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed && Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), transform.TransformDirection(Vector3.forward), out forwrd, 2))
         {
             if (forwrd.collider.gameObject.GetComponent<Rigidbody>() != null && forwrd.rigidbody && forwrd.transform.gameObject.tag.Equals("Player"))

@@ -205,7 +205,7 @@ namespace UnityEngine
 
         static void DestroyNow(Object o)
         {
-            if (o.destroyed) return;
+            if (o is null || o.destroyed) return;
             if (o is Component c)
             {
                 if (c is MonoBehaviour b) Sleep(b);
