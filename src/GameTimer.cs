@@ -35,17 +35,17 @@ public class GameTimer : MonoBehaviour
     {
         if (timerText != null)
         {
-            //Count Down
-            time -= (Time.deltaTime);
+            //Count Down by the repeat interval: when frames are slow, this runs several times a frame
+            time -= 0.01667f;
 
             //Minutes
             string minutes = Mathf.Floor((time / 60)).ToString("00");
 
             //Seconds
-            string seconds = (time % 60).ToString("00");
+            string seconds = Mathf.Floor(time % 60).ToString("00");
 
             //Milliseconds
-            string milliSeconds = ((time * 100) % 100).ToString("000");
+            string milliSeconds = Mathf.Floor((time * 100) % 100).ToString("000");
             //Set text
             timerText.text = minutes + ":" + seconds + ":" + milliSeconds;
         }

@@ -56,15 +56,17 @@ public class LeftDoorBreak : MonoBehaviour
 
     public void Rebuild()
     {
+        bool rebuilt = true;
 
         foreach (GameObject go in GameObject.FindGameObjectsWithTag("LeftDoorBreakable"))
         {
-            go.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
+            rebuilt &= go.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
         }
 
         // The whole door reappears after a fixed 3 s whether or not the pieces have settled, and
         // the pieces stay visible afterwards.
-        StartCoroutine(ShowDoor(3f));
+        if (rebuilt)
+            StartCoroutine(ShowDoor(3f));
     }
 
     IEnumerator ShowDoor(float delay)

@@ -55,7 +55,7 @@ public class ObjectBreakerChild : MonoBehaviour
 
         // Vector3 == compares within a small tolerance, so the easing eventually counts as
         // arrived.
-        if (transform.position == StartPos && transform.rotation == StartRot)
+        if (IsRebuilding && transform.position == StartPos && transform.rotation == StartRot)
         {
             IsRebuilding = false;
             transform.parent = parentObj;
@@ -92,18 +92,20 @@ public class ObjectBreakerChild : MonoBehaviour
     }
 
     /// <summary>
-    /// Freezing stops the physics from fighting the position being set in Update.
+    /// Freezing stops the physics from fighting the position being set in Update. Returns false
+    /// when the piece ignores the call because it broke less than 3 s ago.
     /// </summary>
-    public void Rebuild(float speed)
+    public bool Rebuild(float speed)
     {
         if (IsDestroying)
-            return;
+            return false;
 
         Rigidbody rb = GetComponent<Rigidbody>();
         rb.constraints = RigidbodyConstraints.FreezeAll;
         rb.velocity = Vector3.zero;
         RebuildSpeed = speed;
         IsRebuilding = true;
+        return true;
     }
 
     

@@ -81,6 +81,16 @@ public class PlayerModel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The speed boost wears off after SPEED_TIME seconds.
+        if (speedEnabled)
+        {
+            speedTimer -= Time.deltaTime;
+            if (speedTimer <= 0)
+            {
+                speedEnabled = false;
+                moveSpeed = DEFAULT_SPEED;
+            }
+        }
 
         // Facing only changes while the stick is off centre, so releasing the stick keeps the last
         // facing.

@@ -51,14 +51,16 @@ public class RightDoorBreak : MonoBehaviour
 
     public void Rebuild()
     {
+        bool rebuilt = true;
 
         foreach (GameObject go in GameObject.FindGameObjectsWithTag("RightDoorBreakable"))
         {
-            go.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
+            rebuilt &= go.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
         }
 
         // The door reappears after a fixed 3 s, independent of RebuildSpeed.
-        StartCoroutine(ShowDoor(3f));
+        if (rebuilt)
+            StartCoroutine(ShowDoor(3f));
     }
 
     IEnumerator ShowDoor(float delay)

@@ -22,6 +22,12 @@ public class TeamCashView : MonoBehaviour
     private void OnDisable()
     {
         Singleton<EventManager>.Instance.onIncomeTimerTriggered -= IncomeEventHandler;
+
+        // OnEnable makes eight new digits, so these go.
+        foreach (GameObject obj in objs)
+        {
+            Destroy(obj);
+        }
     }
 
     private void IncomeEventHandler()

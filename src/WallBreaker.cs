@@ -225,14 +225,16 @@ public class WallBreaker : MonoBehaviour
 
     public void Rebuild()
     {
+        bool rebuilt = true;
         foreach (GameObject g in ObjList)
         {
-            g.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
+            rebuilt &= g.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
         }
 
         // After a fixed 3 s the solid wall comes back and the pieces are hidden, even if they have
         // not yet reached their start positions.
-        StartCoroutine(ShowDoor(3f));
+        if (rebuilt)
+            StartCoroutine(ShowDoor(3f));
     }
 
     IEnumerator ShowDoor(float delay)

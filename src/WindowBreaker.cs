@@ -124,13 +124,15 @@ public class WindowBreaker : MonoBehaviour
 
     public void Rebuild()
     {
+        bool rebuilt = true;
         foreach(GameObject i in ObjList)
         {
-            i.GetComponent<ObjectBreakerChild> ().Rebuild(RebuildSpeed);
+            rebuilt &= i.GetComponent<ObjectBreakerChild> ().Rebuild(RebuildSpeed);
         }
         // The pane returns after a fixed two seconds, whatever RebuildSpeed is. Each press starts
         // another timer.
-        StartCoroutine(ShowWindow(2));
+        if (rebuilt)
+            StartCoroutine(ShowWindow(2));
     }
 
     private IEnumerator ShowWindow(float delay)

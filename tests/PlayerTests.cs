@@ -63,6 +63,8 @@ public class PlayerTests
         Assert.Equal(20, Play.State.teamStates[0].currency);
         Play.Run("press 1 y", "wait 0.05");
         Assert.Equal(10, Play.State.teamStates[0].currency);
+        Play.Run("wait 10");
+        Assert.Equal(PlayerModel.DEFAULT_SPEED, player.moveSpeed);
     }
 
     [Fact]

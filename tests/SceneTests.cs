@@ -15,7 +15,8 @@ public class SceneTests
             Vector3[] start = MatchScene.Pieces[prop].Select(p => p.transform.position).ToArray();
             GameObject whole = prop.transform.Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.GetComponent<ObjectBreakerChild>() == null);
             prop.GetComponent<ParentBreaker>().Destruction();
-            Play.Run("wait 3.1");
+            // The pieces ignore a rebuild for 3 s after the break, so the whole prop stays hidden.
+            Play.Run("click Rebuild" + prop.name, "wait 3.1");
             Assert.All(MatchScene.Pieces[prop], p => Assert.True(p.GetComponent<MeshRenderer>().enabled && p.transform.parent == null));
             Assert.All(MatchScene.Pieces[prop].Select((p, i) => Vector3.Distance(p.transform.position, start[i])), d => Assert.True(d > 0.5f, prop.name));
             Assert.True(whole == null || !whole.GetComponent<MeshRenderer>().enabled, prop.name);
@@ -33,9 +34,12 @@ public class SceneTests
         MatchScene.Build();
         Text timer = Play.Find("TimerText").GetComponent<Text>();
         Play.Run("wait 1.25");
-        Assert.StartsWith("02:59:07", timer.text);
+        Assert.StartsWith("02:58:07", timer.text);
+        // At 30 frames a second the timer runs twice a frame and still keeps time.
+        for (int frame = 0; frame < 60; frame++) Host.Step(1 / 30f);
+        Assert.StartsWith("02:56:07", timer.text);
         Play.Run("wait 60");
-        Assert.StartsWith("01:59:07", timer.text);
+        Assert.StartsWith("01:56:07", timer.text);
     }
 
     [Fact]
