@@ -6,6 +6,8 @@ public class GameTimer : MonoBehaviour
 {
     //Track Time
     float time = 180.0f;
+    //How often UpdateTimer runs, and so how much each call counts down
+    const float UPDATE_INTERVAL = 0.01667f;
     public Text timerText;
 
     // Start is called before the first frame update
@@ -24,7 +26,7 @@ public class GameTimer : MonoBehaviour
             timerText.text = "5:00:000";
 
             //Keep running timer
-            InvokeRepeating("UpdateTimer", 0, 0.01667f);
+            InvokeRepeating("UpdateTimer", 0, UPDATE_INTERVAL);
         }
     }
 
@@ -36,7 +38,7 @@ public class GameTimer : MonoBehaviour
         if (timerText != null)
         {
             //Count Down by the repeat interval: when frames are slow, this runs several times a frame
-            time -= 0.01667f;
+            time -= UPDATE_INTERVAL;
 
             //Minutes
             string minutes = Mathf.Floor((time / 60)).ToString("00");
