@@ -1,4 +1,3 @@
-using System.Timers;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,11 +12,11 @@ public class GameTimer : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoundownTimer();
+        StartCountdownTimer();
     }
 
     //Count down timer
-    private void StartCoundownTimer()
+    private void StartCountdownTimer()
     {
         // The countdown only starts when timerText is assigned.
         if (timerText != null)
@@ -46,10 +45,10 @@ public class GameTimer : MonoBehaviour
             //Seconds
             string seconds = Mathf.Floor(time % 60).ToString("00");
 
-            //Milliseconds
-            string milliSeconds = Mathf.Floor((time * 100) % 100).ToString("000");
+            //Hundredths
+            string hundredths = Mathf.Floor((time * 100) % 100).ToString("000");
             //Set text
-            timerText.text = minutes + ":" + seconds + ":" + milliSeconds;
+            timerText.text = minutes + ":" + seconds + ":" + hundredths;
         }
     }
 }
