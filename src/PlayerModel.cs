@@ -25,7 +25,7 @@ public class PlayerModel : MonoBehaviour
     private bool jumpEnabled = true;
     private bool byStore = false;
 
-    public float moveSpeed;      // How fast the ball moves left/right
+    public float moveSpeed;      // How fast the player moves
     public float rotationSpeed;
 
     public int playerID;
@@ -52,7 +52,7 @@ public class PlayerModel : MonoBehaviour
     void Start()
     {
         moveSpeed = DEFAULT_SPEED;     
-        rotationSpeed = 5f;
+        rotationSpeed = DEFAULT_ROTATION;
         speedTimer = SPEED_TIME;
         jumpTimer = JUMP_TIME;
 
@@ -123,22 +123,21 @@ public class PlayerModel : MonoBehaviour
             Rigidbody rb = GetComponent<Rigidbody>();
             ApplyForce(rb, 20, 65);
         }
-        RaycastHit forwrd;
+        RaycastHit hit;
         // At the truck, X and Y buy the "Speed" and "Jump" items in place of the shove and the throw.
         if (byStore && Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed)
         {
             Singleton<EventManager>.Instance.onPlayerBuyItemPress?.Invoke("Speed");
         }
         // The ray starts 0.5 above the pivot and reaches 2 units along the player's facing.
-        else if (Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed && Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), transform.TransformDirection(Vector3.forward), out forwrd, 2))
+        else if (Singleton<InputHandler>.Instance.getPlayerInput(playerID).xPressed && Physics.Raycast(new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z), transform.TransformDirection(Vector3.forward), out hit, 2))
         {
-            if (forwrd.collider.gameObject.GetComponent<Rigidbody>() != null && forwrd.rigidbody && forwrd.transform.gameObject.tag.Equals("Player"))
+            if (hit.collider.gameObject.GetComponent<Rigidbody>() != null && hit.rigidbody && hit.transform.gameObject.tag.Equals("Player"))
             {
-                Rigidbody target = forwrd.collider.gameObject.GetComponent<Rigidbody>();
                 // The push runs along the target's own forward axis, not the shover's, so its
                 // direction depends on which way the target is facing.
-                ApplyForce(forwrd.rigidbody, -5, 100);
-                Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * forwrd.distance, Color.yellow);
+                ApplyForce(hit.rigidbody, -5, 100);
+                Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
                 Debug.Log("Did Hit");
             }
             else
@@ -227,7 +226,6 @@ public class PlayerModel : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Breakable"))
         {
-            InteractModel m = other.gameObject.GetComponent<InteractModel>();
             breakablesInRange.Remove(other.gameObject);
         }
 
