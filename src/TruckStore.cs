@@ -16,9 +16,9 @@ public class TruckStore : MonoBehaviour
     // Member variables
     private const string NO_PLAYER_INTERACT = "NO_PLAYER_INTERACT";
     /// <summary>
-    /// Holds the same text as NO_PLAYER_INTERACT while nobody is using the truck.
+    /// Holds NO_PLAYER_INTERACT while nobody is using the truck.
     /// </summary>
-    private string m_currentInteractPlayerId = "NO_PLAYER_INTERACT";
+    private string m_currentInteractPlayerId = NO_PLAYER_INTERACT;
     public TruckItem[] m_truckItems;
 
     void start()
