@@ -35,8 +35,8 @@ public class DestroyTimer : MonoBehaviour
             float alpha = mat.color.a;
             if (alpha <= 0.01)
                 return;
-            Color aB = new Color(mat.color.r, mat.color.g, mat.color.b, alpha - 0.01f);
-            mat.color = aB;
+            Color faded = new Color(mat.color.r, mat.color.g, mat.color.b, alpha - 0.01f);
+            mat.color = faded;
         }
         
     }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class PlayerReadyUpHandler : MonoBehaviour
 {
     GamepadInputListener[] inputListeners;
-    bool welistening = false;
+    bool isListening = false;
     private void OnEnable()
     {
         Singleton<EventManager>.Instance.onGameSetupStart += StartListening;
@@ -22,13 +22,13 @@ public class PlayerReadyUpHandler : MonoBehaviour
 
     void StartListening()
     {
-        welistening = true;
+        isListening = true;
     }
 
     // Update is called once per frame
     void Update()
     {
-        if (welistening)
+        if (isListening)
         {
             inputListeners = new GamepadInputListener[4] { Singleton<InputHandler>.Instance.gp1, Singleton<InputHandler>.Instance.gp2,
             Singleton<InputHandler>.Instance.gp3, Singleton<InputHandler>.Instance.gp4 };
@@ -50,6 +50,6 @@ public class PlayerReadyUpHandler : MonoBehaviour
 
     void CleanUp()
     {
-        welistening = false;
+        isListening = false;
     }
 }

@@ -46,18 +46,18 @@ public class StoveBreaker : MonoBehaviour {
     }
     
     public void Destruction() {
-        foreach (var Objs in ObjList)
+        foreach (var piece in ObjList)
         {
             // Every direct child must carry ObjectBreakerChild; otherwise GetComponent returns
             // null, the call throws, and the remaining pieces are skipped.
-            Objs.GetComponent<ObjectBreakerChild>().Destruct(ForceAmount);
+            piece.GetComponent<ObjectBreakerChild>().Destruct(ForceAmount);
         }
     }
     
     public void Rebuild() {
-        foreach (var Objs in ObjList)
+        foreach (var piece in ObjList)
         {
-            Objs.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
+            piece.GetComponent<ObjectBreakerChild>().Rebuild(RebuildSpeed);
         }
     }
     

@@ -43,11 +43,11 @@ public class TeamCashView : MonoBehaviour
         {
             // Gets digit i counted from the least significant: for 1234 with i = 2, (1234 % 100) /
             // 10 gives 3. Digits past the eighth are dropped.
-            int last = (int)(currency % Mathf.Pow(10, i)) / (int)Mathf.Pow(10, (i-1));
+            int digit = (int)(currency % Mathf.Pow(10, i)) / (int)Mathf.Pow(10, (i-1));
             Destroy(objs[i-1]);
             // Each digit is placed at i * spacing along z, so the ones digit sits nearest this
             // transform.
-            objs[i-1] = Instantiate(digitPrefabs.digits[last], transform.position + new Vector3(0, 0, i * spacing), transform.rotation);
+            objs[i-1] = Instantiate(digitPrefabs.digits[digit], transform.position + new Vector3(0, 0, i * spacing), transform.rotation);
             objs[i-1].transform.parent = transform.parent;
         }
     }

@@ -234,10 +234,10 @@ public class WallBreaker : MonoBehaviour
         // After a fixed 3 s the solid wall comes back and the pieces are hidden, even if they have
         // not yet reached their start positions.
         if (rebuilt)
-            StartCoroutine(ShowDoor(3f));
+            StartCoroutine(ShowWall(3f));
     }
 
-    IEnumerator ShowDoor(float delay)
+    IEnumerator ShowWall(float delay)
     {
         yield return new WaitForSeconds(delay);
 

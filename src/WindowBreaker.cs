@@ -104,9 +104,9 @@ public class WindowBreaker : MonoBehaviour
 
         // Shards stay hidden until Destruction. Each one must have a MeshRenderer and an
         // ObjectBreakerChild.
-        foreach (GameObject i in ObjList)
+        foreach (GameObject shard in ObjList)
         {
-            i.GetComponent <MeshRenderer> ().enabled = false;
+            shard.GetComponent <MeshRenderer> ().enabled = false;
         }
     }
 
@@ -114,20 +114,20 @@ public class WindowBreaker : MonoBehaviour
     {
         // Only the first MeshRenderer found on WindowInsert or its children is toggled.
         WindowInsert.GetComponentInChildren<MeshRenderer>().enabled = false;
-        foreach (GameObject i in ObjList)
+        foreach (GameObject shard in ObjList)
         {
             // The shard is made visible before it is launched, so it is seen while it flies.
-            i.GetComponent<MeshRenderer> ().enabled = true;
-            i.GetComponent <ObjectBreakerChild> ().Destruct(ForceAmount);
+            shard.GetComponent<MeshRenderer> ().enabled = true;
+            shard.GetComponent <ObjectBreakerChild> ().Destruct(ForceAmount);
         }
     }
 
     public void Rebuild()
     {
         bool rebuilt = true;
-        foreach(GameObject i in ObjList)
+        foreach(GameObject shard in ObjList)
         {
-            rebuilt &= i.GetComponent<ObjectBreakerChild> ().Rebuild(RebuildSpeed);
+            rebuilt &= shard.GetComponent<ObjectBreakerChild> ().Rebuild(RebuildSpeed);
         }
         // The pane returns after a fixed two seconds, whatever RebuildSpeed is. Each press starts
         // another timer.
