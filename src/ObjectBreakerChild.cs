@@ -86,9 +86,7 @@ public class ObjectBreakerChild : MonoBehaviour
         torque.z = Random.Range(-200, 200);
 
         rb.AddTorque(torque);
-        Vector3 ran = Random.onUnitSphere;
-
-        rb.AddForce(ran * force);
+        rb.AddForce(Random.onUnitSphere * force);
     }
 
     /// <summary>

@@ -38,7 +38,6 @@ public class Spawner : MonoBehaviour
     {
         int playersPosArrayIndex = 0;
         List<TeamGameState> states = Singleton<GameManager>.Instance.state.teamStates;
-        bool team1 = true;
         foreach (TeamGameState state in states)
         {
             foreach (int playerid in state.players.Keys)
@@ -55,7 +54,6 @@ public class Spawner : MonoBehaviour
                 Vector3 spawnPos = m_playerSpawnPositions[playersPosArrayIndex++];
                 player.transform.position = spawnPos;
             }
-            team1 = false;
         }
     }
 

@@ -27,7 +27,6 @@ public class ThrowBeer : MonoBehaviour
 
     public void ThrowBeerCan()
     {
-        Vector3 Direction = transform.forward;
         GameObject Can = Instantiate(CanObj);
 
         Can.transform.position = new Vector3(transform.position.x, transform.position.y + 1.0f, transform.position.z);
